@@ -881,7 +881,7 @@ namespace LivePenLib
 						m_sDrawAtt.m_strText = this.m_cTextBox.Text;
 						if (String.IsNullOrEmpty(m_sDrawAtt.m_strFont))
 						{
-							m_sDrawAtt.m_strFont = Fonts.SystemTypefaces.ToString();
+							m_sDrawAtt.m_strFont = this.m_cTextBox.FontFamily.Source;
 						}
 
 						if (m_cCurStroke != null)
@@ -1034,7 +1034,7 @@ namespace LivePenLib
 							m_sDrawAtt.m_strText = this.m_cTextBox.Text;
 							if (String.IsNullOrEmpty(m_sDrawAtt.m_strFont))
 							{
-								m_sDrawAtt.m_strFont = Fonts.SystemTypefaces.ToString();
+								m_sDrawAtt.m_strFont = this.m_cTextBox.FontFamily.Source;
 							}
 
 							if (m_cCurStroke != null)
@@ -1424,7 +1424,7 @@ namespace LivePenLib
 					m_sDrawAtt.m_strText = this.m_cTextBox.Text;
 					if (String.IsNullOrEmpty(m_sDrawAtt.m_strFont))
 					{
-						m_sDrawAtt.m_strFont = Fonts.SystemTypefaces.ToString();
+						m_sDrawAtt.m_strFont = this.m_cTextBox.FontFamily.Source;
 					}
 
 					m_cCurStroke = new CLPStroke(sStrokePointCollection, m_sDrawAtt);
