@@ -860,8 +860,7 @@ namespace LivePenLib
 		}
 
 		/// <summary>
-		/// Commits the open text without ADD_CMDSTACK and leaves it in m_cCurStroke. It is recorded
-		/// only when a later mouse-up swaps it for a clone.
+		/// Commits the open text as one text stroke, recorded at once as one undo item.
 		/// </summary>
 		public void ClearTextBox()
 		{
@@ -884,11 +883,9 @@ namespace LivePenLib
 							m_sDrawAtt.m_strFont = this.m_cTextBox.FontFamily.Source;
 						}
 
-						if (m_cCurStroke != null)
-							m_cInkCanvas.Strokes.Remove(m_cCurStroke);
-
-						m_cCurStroke = new CLPStroke(sStrokePointCollection, m_sDrawAtt);
-						m_cInkCanvas.Strokes.Add(m_cCurStroke);
+						SetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_ADD_CMDSTACK, true);
+						m_cInkCanvas.Strokes.Add(new CLPStroke(sStrokePointCollection, m_sDrawAtt));
+						SetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_ADD_CMDSTACK, false);
 						IsVisibleBoolean = false;
 						this.m_cTextBox.Text = String.Empty;
 
@@ -1012,7 +1009,8 @@ namespace LivePenLib
 		
 		private void OnMouseDown(object sender, MouseButtonEventArgs e)
 		{
-			if (m_bLock == false)
+			// A press on the open text box is left to the box: it grabs, places the caret or selects.
+			if (m_bLock == false && e.Source != m_cTextBox)
 			{
 				if (IsSetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_SHAPE_DRAW) || IsSetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_TEXT_DRAW))
 				{
@@ -1051,8 +1049,8 @@ namespace LivePenLib
 							//EditingMode text is starting 
 							this.m_cTextBox.FontSize = 1.3333334f * (m_sDrawAtt.m_nSize + 12);
 							this.m_cTextBox.Foreground = SolidBrush;
-							this.m_cTextBox.SetValue(Canvas.LeftProperty, m_sDownPos.X);
-							this.m_cTextBox.SetValue(Canvas.TopProperty, m_sDownPos.Y);
+							this.m_cTextBox.SetValue(InkCanvas.LeftProperty, m_sDownPos.X);
+							this.m_cTextBox.SetValue(InkCanvas.TopProperty, m_sDownPos.Y);
 							this.m_cTextBox.Width = this.m_cTextBox.MinWidth;
 							this.m_cTextBox.Height = this.m_cTextBox.MinHeight;
 							m_rcMaxTextBox.X = m_sDownPos.X;
@@ -1329,8 +1327,8 @@ namespace LivePenLib
 					m_sObjPos.Y = m_rcWin.Height - m_rcMaxTextBox.Height;
 				
 
-				this.m_cTextBox.SetValue(Canvas.LeftProperty, m_sObjPos.X);
-				this.m_cTextBox.SetValue(Canvas.TopProperty, m_sObjPos.Y);
+				this.m_cTextBox.SetValue(InkCanvas.LeftProperty, m_sObjPos.X);
+				this.m_cTextBox.SetValue(InkCanvas.TopProperty, m_sObjPos.Y);
 				m_rcMaxTextBox.X = m_sObjPos.X;
 				m_rcMaxTextBox.Y = m_sObjPos.Y;
 			}
@@ -1428,12 +1426,9 @@ namespace LivePenLib
 					}
 
 					m_cCurStroke = new CLPStroke(sStrokePointCollection, m_sDrawAtt);
-					m_cInkCanvas.Strokes.Add(m_cCurStroke);
 
 					if (m_cCurStroke != null)
 					{
-					    m_cInkCanvas.Strokes.Remove(m_cCurStroke);
-
 					    SetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_ADD_CMDSTACK, true);
 					    m_cInkCanvas.Strokes.Add(m_cCurStroke.Clone());
 					    SetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_ADD_CMDSTACK, false);
