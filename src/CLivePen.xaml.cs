@@ -627,19 +627,21 @@ namespace LivePenLib
 		}
 		/// <summary>
 		/// Turning laser mode on marks the current stroke count as the start of the laser range.
-		/// Turning it off deletes everything from that index on.
+		/// Turning it off deletes everything from that index on, while laser mode still keeps
+		/// those removals off the undo stack.
 		/// </summary>
 		public void SetLaserMode(Boolean bMode)
 		{
-			IsLaserMode = bMode;
-			if (IsLaserMode == true)
+			if (bMode == true)
 			{
+				IsLaserMode = bMode;
 				m_nLaserCount = m_CmdStack.StrokeCollection.Count;
 				m_nLaserUsed = 0;
 			}
 			else
 			{
 				DeleteAllLaserItem();
+				IsLaserMode = bMode;
 				m_nLaserCount = 0;
 			}
 		}
@@ -1492,17 +1494,16 @@ namespace LivePenLib
 
 		/// <summary>
 		/// Maps the drag direction to an angle in the Cos/Sin frame used by GetRotatePoint, where y
-		/// grows downward. The buckets are contiguous: the horizontal ones are 40° wide, the upward
-		/// diagonals 50°, and the rest 45°. For example, a drag of (100, 10) gives 84.3°, which
-		/// maps to 360, a horizontal line to the right.
+		/// grows downward. Each of the eight directions takes the 45° centred on it. For example, a
+		/// drag of (100, 10) gives 84.3°, which maps to 360, a horizontal line to the right.
 		/// </summary>
 		public static double GetCalcAngle(System.Windows.Point ptSrc, System.Windows.Point ptDst)
 		{
 			double nAngle = GetAngle(ptSrc, ptDst);
 
-			if (nAngle >= 157.5 - 50.0 && nAngle < 157.5)
+			if (nAngle >= 157.5 - 45.0 && nAngle < 157.5)
 				nAngle = 315.0f;
-			else if (nAngle >= 107.5 - 40.0 && nAngle < 107.5)
+			else if (nAngle >= 112.5 - 45.0 && nAngle < 112.5)
 				nAngle = 360.0f;
 			else if (nAngle >= 67.5 - 45.0 && nAngle < 67.5)
 				nAngle = 45.0f;
@@ -1510,9 +1511,9 @@ namespace LivePenLib
 				nAngle = 90.0f;
 			else if (nAngle >= -22.5 - 45.0 && nAngle < -22.5)
 				nAngle = 135.0f;
-			else if (nAngle >= -67.5 - 40.0 && nAngle < -67.5)
+			else if (nAngle >= -67.5 - 45.0 && nAngle < -67.5)
 				nAngle = 180.0f;
-			else if (nAngle >= -107.5 - 50.0 && nAngle < -107.5)
+			else if (nAngle >= -112.5 - 45.0 && nAngle < -112.5)
 				nAngle = 225.0f;
 			else
 				nAngle = 270.0f;
