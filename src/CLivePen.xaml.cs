@@ -1207,9 +1207,9 @@ namespace LivePenLib
                 StrokeCollection sRemovedStrokes = new StrokeCollection(e.Removed);
 
                 CommandItem change = new StrokesAddedOrRemovedCI(m_CmdStack, m_cInkCanvas.EditingMode, sAddedStrokes, sRemovedStrokes, this.m_nEditingOperationCount, this.m_sDrawAtt);
-                this.m_CmdStack.Enqueue(change);
-
-				if (IsLaserMode == true)
+                // A change that the stack itself makes while it applies an item is not recorded,
+                // so it gets no expiry and is not counted.
+				if (this.m_CmdStack.Enqueue(change) == true && IsLaserMode == true)
 				{
 					// The host receives the expiry as milliseconds since local midnight. For
 					// example, at 10:00:00.000 with a laser time of 3000 it gets 36,000,000 +

@@ -35,14 +35,15 @@ namespace LivePenLib
 
 		/// <summary>
 		/// Items that arrive while an item is being applied are the canvas echoing that item's own
-		/// changes, so they are ignored.
+		/// changes, so they are ignored. Returns whether the item was recorded.
 		/// </summary>
-		public void Enqueue(CommandItem item)
+		public bool Enqueue(CommandItem item)
 		{
 			if (m_bApplying == true)
-				return;
+				return false;
 			m_cUndoStack.Push(item);
 			m_cRedoStack.Clear();
+			return true;
 		}
 
 		public CommandItem UndoItem()
