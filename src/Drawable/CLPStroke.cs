@@ -30,6 +30,7 @@ namespace LivePenLib.Drawable
 			Rect rcBox = new Rect(aPoints[0], aPoints[0]);
 			foreach (Point ptPoint in aPoints)
 				rcBox.Union(ptPoint);
+			Point ptCenter = new Point(rcBox.X + rcBox.Width / 2, rcBox.Y + rcBox.Height / 2);
 
 			SolidColorBrush cBrush = new SolidColorBrush(m_sDrawAtt.m_sColor);
 			Pen cPen = new Pen(cBrush, m_sDrawAtt.m_nSize);
@@ -60,7 +61,7 @@ namespace LivePenLib.Drawable
 					break;
 
 				case CLPType.EDRAW_TYPE.eDRAW_ELLIPSE:
-					drawingContext.DrawEllipse(null, cPen, new Point(rcBox.X + rcBox.Width / 2, rcBox.Y + rcBox.Height / 2), rcBox.Width / 2, rcBox.Height / 2);
+					drawingContext.DrawEllipse(null, cPen, ptCenter, rcBox.Width / 2, rcBox.Height / 2);
 					break;
 
 				case CLPType.EDRAW_TYPE.eDRAW_TEXT:
@@ -69,7 +70,6 @@ namespace LivePenLib.Drawable
 
 				case CLPType.EDRAW_TYPE.eDRAW_NUMBER:
 					FormattedText cText = GetText(nFontSize, cBrush);
-					Point ptCenter = new Point(rcBox.X + rcBox.Width / 2, rcBox.Y + rcBox.Height / 2);
 					double nRadius = Math.Max(cText.Width, cText.Height) / 2 + m_sDrawAtt.m_nSize;
 					drawingContext.DrawEllipse(null, cPen, ptCenter, nRadius, nRadius);
 					drawingContext.DrawText(cText, new Point(ptCenter.X - cText.Width / 2, ptCenter.Y - cText.Height / 2));
