@@ -1065,6 +1065,8 @@ namespace LivePenLib
 						}
 					}
 				}
+				else if (m_sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_STAMP || m_sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_NUMBER)
+					m_sDownPos = e.GetPosition((IInputElement)sender);
 			}
 		}
 
@@ -1082,7 +1084,7 @@ namespace LivePenLib
 					else if (m_sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_STAMP || m_sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_NUMBER)
 					{
 						System.Windows.Point sPointTemp = e.GetPosition((IInputElement)sender);
-						if (IsSetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_HAS_MOUSE_MOVE) && m_sDownPos.Equals(sPointTemp) == false)
+						if (IsSetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_HAS_MOUSE_MOVE) == false && m_sDownPos.Equals(sPointTemp) == false)
 						{
 							SetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_HAS_MOUSE_MOVE, true);
 						}
