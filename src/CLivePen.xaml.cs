@@ -685,7 +685,8 @@ namespace LivePenLib
 		/// Removes the oldest laser stroke, at index m_nLaserCount. When the top undo item is a
 		/// line, arrow, rectangle or ellipse, a second stroke is removed from the same index. A
 		/// shape drawn in Ink mode leaves both the collected transparent ink stroke and the
-		/// committed shape.
+		/// committed shape. When no stroke is left at that index, as after an Undo or an erase of the
+		/// last laser stroke, nothing is removed.
 		/// </summary>
 		public void DeleteLaserItem()
 		{	
@@ -702,7 +703,8 @@ namespace LivePenLib
 				{
 					if (nIndex < 0)
 						nIndex = 0;
-					stroke = m_CmdStack.StrokeCollection[nIndex];
+					if (nIndex < m_CmdStack.StrokeCollection.Count)
+						stroke = m_CmdStack.StrokeCollection[nIndex];
 					if (stroke != null)
 					{
 						SetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_REMOVE_CMDSTACK, true);
@@ -715,7 +717,8 @@ namespace LivePenLib
 
 				if (nIndex < 0)
 					nIndex = 0;
-				stroke = m_CmdStack.StrokeCollection[nIndex];
+				if (nIndex < m_CmdStack.StrokeCollection.Count)
+					stroke = m_CmdStack.StrokeCollection[nIndex];
 				
 				if (stroke != null)
 				{
