@@ -628,7 +628,7 @@ namespace LivePenLib
 		/// <summary>
 		/// Turning laser mode on marks the current stroke count as the start of the laser range.
 		/// Turning it off deletes everything from that index on, while laser mode still keeps
-		/// those removals off the undo stack.
+		/// those removals off the undo stack. Turning it off when it is already off changes nothing.
 		/// </summary>
 		public void SetLaserMode(Boolean bMode)
 		{
@@ -638,7 +638,7 @@ namespace LivePenLib
 				m_nLaserCount = m_CmdStack.StrokeCollection.Count;
 				m_nLaserUsed = 0;
 			}
-			else
+			else if (IsLaserMode == true)
 			{
 				DeleteAllLaserItem();
 				IsLaserMode = bMode;
