@@ -735,6 +735,8 @@ namespace LivePenLib
 		#region Edit Function	
 		/// <summary>
 		/// The open text box is committed first, so it is undone as its own item rather than lost.
+		/// In laser mode Undo and Redo keep m_nLaserUsed equal to the laser items left on the undo
+		/// stack, so turning laser mode off undoes no item from before it.
 		/// </summary>
 		public void Undo(Boolean bUseRedo = true)
 		{
@@ -743,6 +745,8 @@ namespace LivePenLib
 			{
 				SetUndoRedoStampNum(true);
 				m_CmdStack.Undo(bUseRedo);
+				if (IsLaserMode == true && bUseRedo == true)
+					--m_nLaserUsed;
 			}
 		}
 
@@ -753,6 +757,8 @@ namespace LivePenLib
 			{
 				SetUndoRedoStampNum(false);
 				m_CmdStack.Redo();
+				if (IsLaserMode == true)
+					++m_nLaserUsed;
 			}
 		}
 
