@@ -250,7 +250,8 @@ namespace LivePenLib
 
 		/// <summary>
 		/// Size and color are stored before SetDrawType, which copies them into the canvas
-		/// attributes. The laser time is kept only if laser mode is already on.
+		/// attributes. The laser time is kept only if laser mode is already on. As in SetDrawColor,
+		/// a color set for any tool but the highlighter is remembered for committed text.
 		/// </summary>
 		public void SetDrawAtt(int nDrawType, int nPenSize, int nColor, int nLaserTime, IntPtr hStampBit)
 		{
@@ -262,6 +263,8 @@ namespace LivePenLib
 
 			//Set Type
 			SetDrawType(nDrawType, hStampBit, IntPtr.Zero);
+			if(m_sDrawAtt.m_nType != CLPType.EDRAW_TYPE.eDRAW_HIGHLIGHTPEN)
+				m_sPrevColor = m_sDrawAtt.m_sColor;
 
 			//Set LaserTime
 			SetLaserTime(nLaserTime);
