@@ -1379,15 +1379,16 @@ namespace LivePenLib
 			// Near the right edge, the width is clamped to the space left. Overflowing text gets a
 			// line break before its last character, and the height gains one line (FontSize ×
 			// LineSpacing). Setting Text raises TextChanged, which runs this method again on the
-			// wrapped text. For example, a box at X=1800 in a 1920-wide window with the caret at
-			// 130 needs 140 but gets 120, so it wraps.
+			// wrapped text. A last line of one character is not broken again. For example, a box
+			// at X=1800 in a 1920-wide window with the caret at 130 needs 140 but gets 120, so it
+			// wraps.
 			if (m_rcMaxTextBox.X + nWidthPad > m_rcWin.Width)
 			{
 				m_rcMaxTextBox.Width = m_rcWin.Width - m_rcMaxTextBox.X;
 				if (nWidthPad > m_rcMaxTextBox.Width)
 				{
 					nHeightPad += (int)(m_cTextBox.FontSize * m_cTextBox.FontFamily.LineSpacing);
-					if (m_cTextBox.Text.Length > 1)
+					if (m_cTextBox.Text.Length - m_cTextBox.Text.LastIndexOf('\n') > 2)
 					{
 						m_cTextBox.Text = m_cTextBox.Text.Insert(m_cTextBox.Text.Length - 1, Environment.NewLine);
 						m_cTextBox.Select(m_cTextBox.Text.Length, 0);
