@@ -83,7 +83,7 @@ namespace LivePenLib
 			// snapshot, with or without WS_EX_TRANSPARENT. It is read here because the HWND first
 			// exists in OnSourceInitialized.
 			if(bIs64Bit)
-				extendedStyle = GetWindowLongPtr(hwnd, -20);
+				extendedStyle = GetWindowLongPtr(hwnd, GWL_EXSTYLE);
 			else 
 				extendedStyle = GetWindowLong(hwnd, GWL_EXSTYLE);
 		}
@@ -101,7 +101,7 @@ namespace LivePenLib
 					if (bClickThrough)
 					{
 						if(bIs64Bit)
-							SetWindowLongPtr(hwnd, (-20), extendedStyle | WS_EX_TRANSPARENT); 
+							SetWindowLongPtr(hwnd, GWL_EXSTYLE, extendedStyle | WS_EX_TRANSPARENT); 
 						else
 							SetWindowLong(hwnd, GWL_EXSTYLE, extendedStyle | WS_EX_TRANSPARENT);
 						// With WS_EX_TRANSPARENT set and no background, mouse input passes to the
@@ -111,7 +111,7 @@ namespace LivePenLib
 					else
 					{
 						if(bIs64Bit)
-							SetWindowLongPtr(hwnd, (-20), extendedStyle);
+							SetWindowLongPtr(hwnd, GWL_EXSTYLE, extendedStyle);
 						else
 							SetWindowLong(hwnd, GWL_EXSTYLE, extendedStyle);
 						// An alpha of 1 is nearly invisible but still hit-testable. With
