@@ -495,7 +495,7 @@ namespace LivePenLib
 		public void SetCanvasBGImage(IntPtr hBitmap, Boolean bFixRatio)
 		{
 			ImageBrush image = new ImageBrush();			
-			image.ImageSource = (BitmapSource)Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
+			image.ImageSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
 									BitmapSizeOptions.FromEmptyOptions());
 			// With a fixed ratio, the image is letterboxed on the canvas and the window color
 			// fills the rest. Otherwise the brush's default Fill stretch covers the whole window.
@@ -546,7 +546,7 @@ namespace LivePenLib
 				// Bitmap loading.
 				if (hBitmap != IntPtr.Zero)
 				{
-					m_curStamp = (BitmapSource)Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
+					m_curStamp = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
 															BitmapSizeOptions.FromEmptyOptions());
 					if (m_curStamp != null)
 					{
@@ -580,7 +580,7 @@ namespace LivePenLib
 			if (hBitmap != IntPtr.Zero)
 			{
 				//Make Bitmap
-				BitmapSource bitmapdata = (BitmapSource)Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
+				BitmapSource bitmapdata = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
 									BitmapSizeOptions.FromEmptyOptions());
 				if (bitmapdata != null)
 				{
@@ -834,7 +834,7 @@ namespace LivePenLib
 		private Boolean IsSetFlag(CLPType.ELPEN_FLAG nFlag)
 		{
 			// True only when every bit in nFlag is set.
-			return (((m_nFlag & nFlag) == nFlag) ? true : false);
+			return (m_nFlag & nFlag) == nFlag;
 		}
 
 		private void SetSize(int x, int y, int nWidth, int nHeight)
