@@ -526,8 +526,7 @@ namespace LivePenLib
 				m_cInkCanvas.DefaultDrawingAttributes.Color = m_sDrawAtt.m_sColor;
 			}
 
-			SolidColorBrush SolidBrush = new SolidColorBrush(m_sDrawAtt.m_sColor);
-			m_cTextBox.Foreground = SolidBrush;
+			m_cTextBox.Foreground = new SolidColorBrush(m_sDrawAtt.m_sColor);
 
 			// Remembers the last non-highlighter color so committed text never takes the
 			// highlighter color.
@@ -603,8 +602,7 @@ namespace LivePenLib
 		public void SetFontName(IntPtr strFontName)
 		{
 			// Auto reads UTF-16 on Windows, so the host must pass a null-terminated wide string.
-			String fontname = Marshal.PtrToStringAuto(strFontName);
-			m_sDrawAtt.m_strFont = fontname;
+			m_sDrawAtt.m_strFont = Marshal.PtrToStringAuto(strFontName);
 			this.m_cTextBox.FontFamily = new System.Windows.Media.FontFamily(m_sDrawAtt.m_strFont);
 		}
 
@@ -694,8 +692,7 @@ namespace LivePenLib
 		public void DeleteLaserItem()
 		{	
 		
-			StrokesAddedOrRemovedCI change = null;
-			change = m_CmdStack.UndoItem() as StrokesAddedOrRemovedCI;
+			StrokesAddedOrRemovedCI change = m_CmdStack.UndoItem() as StrokesAddedOrRemovedCI;
 			if (change != null)
 			{
 				LPDrawAtt eDrawType = change.GetDrawAtt;
@@ -1031,7 +1028,6 @@ namespace LivePenLib
 					m_sDownPos = e.GetPosition((IInputElement)sender);
 					if (IsSetFlag(CLPType.ELPEN_FLAG.eLPEN_FLAG_TEXT_DRAW))
 					{
-						SolidColorBrush SolidBrush = new SolidColorBrush(m_sDrawAtt.m_sColor);
 						if (IsVisibleBoolean == true)
 						{
 							//EditingMode text is running 
@@ -1055,14 +1051,13 @@ namespace LivePenLib
 							m_cInkCanvas.Strokes.Add(m_cCurStroke);
 							IsVisibleBoolean = false;
 							this.m_cTextBox.Text = String.Empty;
-							SolidBrush.Freeze();
 						}
 						else
 						{
 							// Temp TextBox Create 
 							//EditingMode text is starting 
 							this.m_cTextBox.FontSize = 1.3333334f * (m_sDrawAtt.m_nSize + 12);
-							this.m_cTextBox.Foreground = SolidBrush;
+							this.m_cTextBox.Foreground = new SolidColorBrush(m_sDrawAtt.m_sColor);
 							this.m_cTextBox.SetValue(InkCanvas.LeftProperty, m_sDownPos.X);
 							this.m_cTextBox.SetValue(InkCanvas.TopProperty, m_sDownPos.Y);
 							this.m_cTextBox.Width = this.m_cTextBox.MinWidth;
@@ -1228,13 +1223,7 @@ namespace LivePenLib
 					// The host receives the expiry as milliseconds since local midnight. For
 					// example, at 10:00:00.000 with a laser time of 3000 it gets 36,000,000 +
 					// 3,000 = 36,003,000.
-					DateTime cur_time = DateTime.Now;
-					int msec = (int)(cur_time.TimeOfDay.TotalMilliseconds);
-					DateTime zeroOclock = cur_time.Date;
-					zeroOclock.AddMilliseconds(msec);
-					TimeSpan time_diff = TimeSpan.FromMilliseconds(msec);
-
-					int nTime = (int)(time_diff.TotalMilliseconds + m_sDrawAtt.m_nLaserTime);
+					int nTime = (int)DateTime.Now.TimeOfDay.TotalMilliseconds + m_sDrawAtt.m_nLaserTime;
 					SendCallBackFunc(nTime, 1);
 					// Counts the items recorded in laser mode so DeleteAllLaserItem knows how many
 					// to undo. Only SetLaserMode(true) resets it.
