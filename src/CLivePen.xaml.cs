@@ -695,11 +695,11 @@ namespace LivePenLib
 			StrokesAddedOrRemovedCI change = m_CmdStack.UndoItem() as StrokesAddedOrRemovedCI;
 			if (change != null)
 			{
-				LPDrawAtt eDrawType = change.GetDrawAtt;
+				LPDrawAtt sDrawAtt = change.GetDrawAtt;
 				Stroke stroke = null;
 				int nIndex = m_nLaserCount;
-				if (eDrawType.m_nType == CLPType.EDRAW_TYPE.eDRAW_LINE || eDrawType.m_nType == CLPType.EDRAW_TYPE.eDRAW_LINEARROW
-						|| eDrawType.m_nType == CLPType.EDRAW_TYPE.eDRAW_RECTANGE || eDrawType.m_nType == CLPType.EDRAW_TYPE.eDRAW_ELLIPSE)
+				if (sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_LINE || sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_LINEARROW
+						|| sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_RECTANGE || sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_ELLIPSE)
 				{
 					if (nIndex < 0)
 						nIndex = 0;
@@ -783,8 +783,8 @@ namespace LivePenLib
 			{
 				if (change.GetInkCanvasEditingMode == InkCanvasEditingMode.None)
 				{
-					LPDrawAtt eDrawType = change.GetDrawAtt;
-					if (eDrawType.m_nType == CLPType.EDRAW_TYPE.eDRAW_NUMBER)
+					LPDrawAtt sDrawAtt = change.GetDrawAtt;
+					if (sDrawAtt.m_nType == CLPType.EDRAW_TYPE.eDRAW_NUMBER)
 					{
 						int nIndex = m_CmdStack.StrokeCollection.Count - 1;
 						Stroke stroke = null;
@@ -796,9 +796,9 @@ namespace LivePenLib
 							int nValue = 0;
 							
 							if (bUndo == true)
-								nValue = Convert.ToInt32(eDrawType.m_strText) - 1;
+								nValue = Convert.ToInt32(sDrawAtt.m_strText) - 1;
 							else
-								nValue = Convert.ToInt32(eDrawType.m_strText);
+								nValue = Convert.ToInt32(sDrawAtt.m_strText);
 							
 							if (nValue < 0)
 								nValue = 0;
@@ -1135,13 +1135,12 @@ namespace LivePenLib
 						{
 							// The marker shows the incremented value. After 999 the counter resets
 							// to 0, so the next marker reads 1.
-							int nTemp = m_nNumbering;
-							nTemp++;
+							int nNumber = m_nNumbering + 1;
 
-							m_sDrawAtt.m_strText = nTemp.ToString("D");
-							if (nTemp == 999)
-								nTemp = 0;
-							SetStampNum(nTemp);
+							m_sDrawAtt.m_strText = nNumber.ToString("D");
+							if (nNumber == 999)
+								nNumber = 0;
+							SetStampNum(nNumber);
 
 							// The marker's box is an m_nSize square centered on the pointer.
 							// Integer halving makes size 5 give a half-width of 2, so the box is 4
@@ -1412,9 +1411,9 @@ namespace LivePenLib
 				if (this.m_cTextBox.Text.Length != 0)
 				{
 					System.Windows.Media.Color sColor = m_sDrawAtt.m_sColor;
-					CLPType.EDRAW_TYPE EDrawType = m_sDrawAtt.m_nType;
+					CLPType.EDRAW_TYPE nType = m_sDrawAtt.m_nType;
 					m_sDrawAtt.m_nType = CLPType.EDRAW_TYPE.eDRAW_TEXT;
-					if (EDrawType == CLPType.EDRAW_TYPE.eDRAW_HIGHLIGHTPEN)
+					if (nType == CLPType.EDRAW_TYPE.eDRAW_HIGHLIGHTPEN)
 						m_sDrawAtt.m_sColor = m_sPrevColor;
 
 					StylusPointCollection sStrokePointCollection = new StylusPointCollection();
@@ -1441,7 +1440,7 @@ namespace LivePenLib
 					    m_cCurStroke = null;
 					}
 
-					m_sDrawAtt.m_nType = EDrawType;
+					m_sDrawAtt.m_nType = nType;
 					m_sDrawAtt.m_sColor = sColor;
 				}
 				
